@@ -1,0 +1,48 @@
+using System;
+using System.Configuration;
+using System.Data;
+using System.Data.OleDb;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+using System.Web.UI.WebControls;
+
+namespace Fentavo.Web.Gbnet{
+	public class Login : GBase{
+		public TextBox uname;
+		public TextBox psw;
+		public Button topost;
+		public Label userinfo;
+		public Label copyright;
+		public Label version;
+		public Label none;
+
+
+		public void Page_Load(object sender, EventArgs e)
+		{
+			this.userinfo.Text="正式授权：<a href=\""+ConfigurationSettings.AppSettings["userurl"]+"\" target=\"_blank\">"+ConfigurationSettings.AppSettings["usersite"]+"</a> 免费使用。谢绝用于任何商业目的。 ";
+			this.copyright.Text=Info.copyright;
+			this.version.Text=Info.vsion;
+			this.none.Text=" "+ConfigurationSettings.AppSettings["usersite"]+" ";
+		}
+
+		public void onpost(Object sender,EventArgs e){
+			if(Page.IsValid){
+				string mydb=ConfigurationSettings.AppSettings["mydb"];
+				string connectionstring="Provider=Microsoft.Jet.OLEDB.4.0;Data Source="+Server.MapPath(mydb);
+				string sql="select id,uname from [users] where uname=? and upsw=?";
+				AccessDb ad=new AccessDb(connectionstring);
+				DataSet ds=ad.ExecuteDataSet(sql,"user",new OleDbParameter("@uname",this.uname.Text),new OleDbParameter("@upsw",this.psw.Text));				
+				if(ds.Tables["user"].Rows.Count==1){
+					Session["user"]=ds.Tables["user"].Rows[0]["uname"];
+					Session["uid"]=ds.Tables["user"].Rows[0]["id"];
+					Session.Timeout=20;
+					string url="guestbook.aspx?user="+ds.Tables["user"].Rows[0]["uname"].ToString();
+					Response.Redirect(url);
+				}else
+					Response.Write("<script>alert(\"你哪个版的斑竹都不是啊！\");</script>");
+			}
+		}
+	}
+}
