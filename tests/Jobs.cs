@@ -1,0 +1,87 @@
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Fentavo.Web.Gbnet.Tests;
+
+// One test a job of the site, each through its pages as a visitor, an owner or the admin uses them.
+public class Jobs : IClassFixture<Site>
+{
+    readonly Site site;
+
+    public Jobs(Site site) => this.site = site;
+
+    Browser Open(string path) => new Browser(site).Get(path);
+
+    Browser Register(string name, string url = "http://owner.example/") =>
+        Open("default.aspx").Submit("申请", "username", name, "pwd1", "pw", "pwd2", "pw", "sitemaster", "主人", "url", url);
+
+    static Browser Leave(Browser book, string guest, string text) => book.Submit("发表留言", "uname", guest, "content", text);
+
+    [Fact]
+    public void Register_opens_each_new_guestbook_with_its_welcome()
+    {
+        var count = int.Parse(Open("default.aspx").Label("count"));
+        foreach (var name in new[] { "first", "second" })
+        {
+            var book = Register(name);
+            Assert.Equal("/guestbook.aspx?user=" + name, book.Url.PathAndQuery);
+            Assert.Contains("您的留言板申请成功，已经正式启用，请牢记你的访问方法：http://127.0.0.1/guestbook.aspx?user=" + name, book.Html);
+        }
+        Assert.Equal(count + 2, int.Parse(Open("default.aspx").Label("count")));
+        Assert.Equal("您输入的用户帐号已经存在，请更换。", Register("first").Label("err"));
+        Open("default.aspx").Submit("申请", "username", "mismatch", "pwd1", "a", "pwd2", "b", "sitemaster", "主人");
+        Assert.Equal(count + 2, int.Parse(Open("default.aspx").Label("count")));
+    }
+
+    [Fact]
+    public void Guestbook_pages_five_messages_newest_first()
+    {
+        Assert.Contains("对不起，没找到您想访问的版面！", Open("guestbook.aspx").Html);
+        var book = Register("pages");
+        Thread.Sleep(1100);
+        for (var i = 1; i <= 6; i++)
+            Leave(book, "来客", "第" + i + "条");
+        Assert.Equal(new[] { "7", "2", "1", "5" }, new[] { book.Label("gnum"), book.Label("pc"), book.Label("np"), book.Label("npp") });
+        Assert.Equal(new[] { "", "" }, new[] { book.Href("first"), book.Href("pr") });
+        Assert.NotEqual("", book.Href("ne"));
+        var firstPage = book.Messages;
+        Assert.Equal(5, firstPage.Length);
+        book.Click("下一页");
+        Assert.Equal("2", book.Label("np"));
+        Assert.Equal(new[] { "", "" }, new[] { book.Href("ne"), book.Href("back") });
+        Assert.Equal(2, book.Messages.Length);
+        Assert.Contains("申请成功", book.Messages[1]);
+        Assert.Equal(6, firstPage.Concat(book.Messages).Count(m => Regex.IsMatch(m, "第\\d条")));
+        var lastPage = book.Messages;
+        book.Click("首页");
+        Assert.Equal(firstPage, book.Messages);
+        book.Click("尾页");
+        Assert.Equal(lastPage, book.Messages);
+    }
+
+    [Fact]
+    public void A_visitor_leaves_a_message_with_a_chosen_face()
+    {
+        var book = Register("visited");
+        book.Post("__EVENTTARGET", "head", "head", "image/03.gif");
+        Assert.Contains("<img src=\"image/03.gif\" id=\"cool\"", book.Html);
+        Leave(book, "来客", "你好");
+        Assert.Equal("2", book.Label("gnum"));
+        Assert.Contains("<img src='image/03.gif' /><br />来客", book.Message("你好"));
+        Leave(book, "来客", "");
+        Assert.Equal("您填写的内容不完全", book.Label("err"));
+        Assert.Equal("2", book.Label("gnum"));
+        Assert.Equal("1", site.Sql("select hits from users where uname='visited'"));
+    }
+
+    [Fact]
+    public void Header_links_home_to_the_owner_site()
+    {
+        Register("header", "http://header.example/");
+        var book = Open("guestbook.aspx?user=header");
+        Assert.Equal("http://header.example/", book.Href("title_home"));
+        Assert.Equal(new[] { "login.aspx", "default.aspx", "list.aspx", "uinfo.aspx" },
+            new[] { book.Href("title_login"), book.Href("title_newuser"), book.Href("title_list"), book.Href("title_info") });
+        Assert.Equal("#", Open("default.aspx").Href("title_home"));
+    }
+}
