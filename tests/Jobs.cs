@@ -6,6 +6,7 @@ namespace Fentavo.Web.Gbnet.Tests;
 // One test a job of the site, each through its pages as a visitor, an owner or the admin uses them.
 public class Jobs : IClassFixture<Site>
 {
+    const string Refused = "你哪个版的斑竹都不是啊！";
     readonly Site site;
 
     public Jobs(Site site) => this.site = site;
@@ -14,6 +15,8 @@ public class Jobs : IClassFixture<Site>
 
     Browser Register(string name, string url = "http://owner.example/") =>
         Open("default.aspx").Submit("申请", "username", name, "pwd1", "pw", "pwd2", "pw", "sitemaster", "主人", "url", url);
+
+    Browser Login(string name, string password) => Open("login.aspx").Submit("登录", "uname", name, "psw", password);
 
     static Browser Leave(Browser book, string guest, string text) => book.Submit("发表留言", "uname", guest, "content", text);
 
@@ -83,5 +86,42 @@ public class Jobs : IClassFixture<Site>
         Assert.Equal(new[] { "login.aspx", "default.aspx", "list.aspx", "uinfo.aspx" },
             new[] { book.Href("title_login"), book.Href("title_newuser"), book.Href("title_list"), book.Href("title_info") });
         Assert.Equal("#", Open("default.aspx").Href("title_home"));
+    }
+
+    [Fact]
+    public void Owner_login_opens_the_own_guestbook()
+    {
+        Register("owner");
+        Assert.Contains(Refused, Login("owner", "wrong").Html);
+        Assert.Equal("/guestbook.aspx?user=owner", Login("owner", "pw").Url.PathAndQuery);
+    }
+
+    [Fact]
+    public void Owner_replies_to_a_message()
+    {
+        var book = Register("replied");
+        Leave(book, "来客", "请回复");
+        Assert.Equal("/login.aspx", book.Click("回复", "请回复").Url.AbsolutePath);
+        var owner = Login("replied", "pw").Click("回复", "请回复");
+        Assert.Equal("/Reply.aspx", owner.Url.AbsolutePath);
+        owner.Submit("回复", "rp", "谢谢来访");
+        Assert.Equal("/guestbook.aspx?user=replied", owner.Url.PathAndQuery);
+        Assert.Contains("版主 主人 回复：谢谢来访", owner.Message("请回复"));
+        Assert.Equal("/login.aspx", owner.Get("Reply.aspx?id=1&uid=0&user=replied").Url.AbsolutePath);
+    }
+
+    [Fact]
+    public void Owner_deletes_a_message()
+    {
+        var book = Register("deleted");
+        Leave(book, "来客", "请删除");
+        Assert.Equal("/login.aspx", book.Click("删除", "请删除").Url.AbsolutePath);
+        Register("stranger");
+        var stranger = Login("stranger", "pw").Get("guestbook.aspx?user=deleted").Click("删除", "请删除");
+        Assert.Equal("2", stranger.Label("gnum"));
+        var owner = Login("deleted", "pw").Click("删除", "请删除");
+        Assert.Equal("1", owner.Label("gnum"));
+        Assert.DoesNotContain(owner.Messages, m => m.Contains("请删除"));
+        Assert.Equal("0", site.Sql("select hits from users where uname='deleted'"));
     }
 }
