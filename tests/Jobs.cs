@@ -124,4 +124,41 @@ public class Jobs : IClassFixture<Site>
         Assert.DoesNotContain(owner.Messages, m => m.Contains("请删除"));
         Assert.Equal("0", site.Sql("select hits from users where uname='deleted'"));
     }
+
+    [Fact]
+    public void List_shows_guestbooks_by_hits_over_pages()
+    {
+        for (var i = 0; i < 11; i++)
+            Register("listed" + i);
+        Leave(Leave(Open("guestbook.aspx?user=listed5"), "来客", "一"), "来客", "二");
+        Leave(Open("guestbook.aspx?user=listed3"), "来客", "一");
+        var list = Open("list.aspx");
+        var names = new List<string>();
+        do
+            names.AddRange(Regex.Matches(list.Html, "guestbook.aspx\\?user=([^\"]+)\">").Select(m => m.Groups[1].Value));
+        while (list.Next());
+        Assert.Equal(int.Parse(Open("default.aspx").Label("count")), names.Count);
+        Assert.True(names.IndexOf("listed5") < names.IndexOf("listed3") && names.IndexOf("listed3") < names.IndexOf("listed0"));
+    }
+
+    [Fact]
+    public void Admin_login_opens_manage()
+    {
+        Assert.Contains("你竟然冒充超级管理员！", Open("adlogin.aspx").Submit("登录", "uname", "admin", "psw", "wrong").Html);
+        Assert.Equal("/manage.aspx", Open("adlogin.aspx").Submit("登录", "uname", "admin", "psw", "admin").Url.AbsolutePath);
+    }
+
+    [Fact]
+    public void Admin_deletes_a_user_with_all_messages()
+    {
+        Assert.Equal("/adlogin.aspx", Open("manage.aspx").Url.AbsolutePath);
+        Leave(Register("removed"), "来客", "再见");
+        var admin = Open("adlogin.aspx").Submit("登录", "uname", "admin", "psw", "admin");
+        while (!admin.Html.Contains("<td>removed</td>"))
+            Assert.True(admin.Next());
+        var row = Regex.Match(admin.Html, "<td>removed</td>.*?</tr>", RegexOptions.Singleline).Value;
+        admin.Post("__EVENTTARGET", Regex.Match(row, "__doPostBack\\(&#39;([^&]+)&#39;").Groups[1].Value);
+        Assert.Equal("成功删除用户：removed", admin.Label("test"));
+        Assert.Equal("0|0", site.Sql("select (select count(*) from users where uname='removed'), (select count(*) from guestbook where uname='removed')"));
+    }
 }
