@@ -161,4 +161,18 @@ public class Jobs : IClassFixture<Site>
         Assert.Equal("成功删除用户：removed", admin.Label("test"));
         Assert.Equal("0|0", site.Sql("select (select count(*) from users where uname='removed'), (select count(*) from guestbook where uname='removed')"));
     }
+
+    [Fact]
+    public void Owner_edits_the_guestbook_details()
+    {
+        Assert.Equal("/login.aspx", Open("uinfo.aspx").Url.AbsolutePath);
+        Register("edited", "http://old.example/");
+        var owner = Login("edited", "pw").Get("uinfo.aspx");
+        Assert.Contains("value=\"http://old.example/\"", owner.Html);
+        owner.Submit("保存", "pwd1", "new", "pwd2", "new", "url", "http://new.example/");
+        Assert.Equal("/guestbook.aspx?user=edited", owner.Url.PathAndQuery);
+        Assert.Equal("http://new.example/", owner.Href("title_home"));
+        Assert.Contains(Refused, Login("edited", "pw").Html);
+        Assert.Equal("/guestbook.aspx?user=edited", Login("edited", "new").Url.PathAndQuery);
+    }
 }
