@@ -101,8 +101,9 @@ public class Jobs : IClassFixture<Site>
     {
         var book = Register("replied");
         Leave(book, "来客", "请回复");
-        Assert.Equal("/login.aspx", book.Click("回复", "请回复").Url.AbsolutePath);
-        var owner = Login("replied", "pw").Click("回复", "请回复");
+        Assert.Equal("/login.aspx", book.Click("回复", book.Message("请回复")).Url.AbsolutePath);
+        var owner = Login("replied", "pw");
+        owner.Click("回复", owner.Message("请回复"));
         Assert.Equal("/Reply.aspx", owner.Url.AbsolutePath);
         owner.Submit("回复", "rp", "谢谢来访");
         Assert.Equal("/guestbook.aspx?user=replied", owner.Url.PathAndQuery);
@@ -115,11 +116,13 @@ public class Jobs : IClassFixture<Site>
     {
         var book = Register("deleted");
         Leave(book, "来客", "请删除");
-        Assert.Equal("/login.aspx", book.Click("删除", "请删除").Url.AbsolutePath);
+        Assert.Equal("/login.aspx", book.Click("删除", book.Message("请删除")).Url.AbsolutePath);
         Register("stranger");
-        var stranger = Login("stranger", "pw").Get("guestbook.aspx?user=deleted").Click("删除", "请删除");
+        var stranger = Login("stranger", "pw").Get("guestbook.aspx?user=deleted");
+        stranger.Click("删除", stranger.Message("请删除"));
         Assert.Equal("2", stranger.Label("gnum"));
-        var owner = Login("deleted", "pw").Click("删除", "请删除");
+        var owner = Login("deleted", "pw");
+        owner.Click("删除", owner.Message("请删除"));
         Assert.Equal("1", owner.Label("gnum"));
         Assert.DoesNotContain(owner.Messages, m => m.Contains("请删除"));
         Assert.Equal("0", site.Sql("select hits from users where uname='deleted'"));
@@ -157,7 +160,7 @@ public class Jobs : IClassFixture<Site>
         while (!admin.Html.Contains("<td>removed</td>"))
             Assert.True(admin.Next());
         var row = Regex.Match(admin.Html, "<td>removed</td>.*?</tr>", RegexOptions.Singleline).Value;
-        admin.Post("__EVENTTARGET", Regex.Match(row, "__doPostBack\\(&#39;([^&]+)&#39;").Groups[1].Value);
+        admin.Click("删除", row);
         Assert.Equal("成功删除用户：removed", admin.Label("test"));
         Assert.Equal("0|0", site.Sql("select (select count(*) from users where uname='removed'), (select count(*) from guestbook where uname='removed')"));
     }

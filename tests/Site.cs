@@ -91,9 +91,9 @@ public sealed class Browser
     public Browser Submit(string button, params string[] fields) =>
         Post(fields.Concat(new[] { Regex.Match(Html, $"name=\"([^\"]+)\" value=\"{button}\"").Groups[1].Value, button }).ToArray());
 
-    // Follows the postback link with this text, in the message that holds `message` when one is named.
-    public Browser Click(string text, string message = null) =>
-        Post("__EVENTTARGET", Regex.Match(message == null ? Html : Message(message), $"__doPostBack\\(&#39;([^&]+)&#39;,&#39;&#39;\\)\">{text}</a>").Groups[1].Value);
+    // Follows the postback link with this text, within `part` of the page when one is given.
+    public Browser Click(string text, string part = null) =>
+        Post("__EVENTTARGET", Regex.Match(part ?? Html, $"__doPostBack\\(&#39;([^&]+)&#39;,&#39;&#39;\\)\">{text}</a>").Groups[1].Value);
 
     // Goes to a DataGrid's next page; false on its last page.
     public bool Next()
