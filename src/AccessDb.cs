@@ -54,6 +54,7 @@ namespace Fentavo.Web.Gbnet
 				OleDbDataReader _datareader = _command.ExecuteReader(CommandBehavior.CloseConnection);                           
                 return _datareader;                
 			} catch (OleDbException oleExc) {
+				_connection.Close();
 				throw (oleExc);
 			} finally {
 			}

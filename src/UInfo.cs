@@ -55,7 +55,7 @@ public class UInfo : GBase
             String strSQL="update [users] set upsw=?,webmaster=?,email=?,sitename=?,httplink=?,siteinfo=? where id=?";
             AccessDb ac=new AccessDb(strCnn);
             ac.ExecuteNonQuery(strSQL,new OleDbParameter("@upsw",pwd1.Text),new OleDbParameter("@webmaster",sitemaster.Text),new OleDbParameter("@email",email.Text),new OleDbParameter("@sitename",sitename.Text),new OleDbParameter("@httplink",url.Text),new OleDbParameter("@siteinfo",content.Text),new OleDbParameter("@id",Session["uid"]));
-            Response.Redirect("guestbook.aspx?user="+uname.Text);
+            Response.Redirect("guestbook.aspx?user="+Server.UrlEncode(uname.Text));
         }
     }
 }

@@ -54,19 +54,21 @@ namespace Fentavo.Web.Gbnet{
 				AccessDb ad=new AccessDb(connectionstring);
 				OleDbDataReader odr=ad.ExecuteReader(sql,new OleDbParameter("@uname",this.username.Text));
 				if(odr.Read()){
+					odr.Close();
 					this.err.Visible=true;
 					this.err.Text="您输入的用户帐号已经存在，请更换。";
 				}else{
+					odr.Close();
 					sql="insert into [users] (uname,upsw,email,webmaster,sitename,httplink,siteinfo,addtime) ";
 					sql+="values (?,?,?,?,?,?,?,?)";
 					ad.ExecuteNonQuery(sql,new OleDbParameter("@uname",username.Text),new OleDbParameter("@upsw",pwd1.Text),new OleDbParameter("@email",email.Text),new OleDbParameter("@webmaster",sitemaster.Text),new OleDbParameter("@sitename",sitename.Text),new OleDbParameter("@httplink",url.Text),new OleDbParameter("@siteinfo",content.Text),new OleDbParameter("@addtime",DateTime.Now.ToString()));
 					//——===创建留言板首条记录
-					int uid=ad.ExecuteScalar("select max(id) from [users]");
+					int uid=(int)ad.ExecuteDataSet("select id from [users] where uname=?","user",new OleDbParameter("@uname",username.Text)).Tables["user"].Rows[0]["id"];
                     string sqlguest="insert into [guestbook] (uid,uname,guestname,email,sex,httpname,oicq,face,guests,addtime) ";
 					string url1=("http://"+Request.ServerVariables["SERVER_NAME"]+Request.ServerVariables["SCRIPT_NAME"]);
 					sqlguest+="values ("+uid+",?,'晨星工作室','webmaster@chenxing.example','帅哥','http://www.chenxing.example','12345678','image/01.gif',?,?)";
 					ad.ExecuteNonQuery(sqlguest,new OleDbParameter("@uname",username.Text),new OleDbParameter("@guests","您的留言板申请成功，已经正式启用，请牢记你的访问方法："+url1.Remove(url1.Length-12,12)+"guestbook.aspx?user="+username.Text),new OleDbParameter("@addtime",DateTime.Now.ToString()));
-					Response.Redirect("guestbook.aspx?user="+username.Text);
+					Response.Redirect("guestbook.aspx?user="+Server.UrlEncode(username.Text));
 				}
 			}
 		}

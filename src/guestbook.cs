@@ -128,7 +128,7 @@ namespace Fentavo.Web.Gbnet{
 					if(pageindex<pagenum-1)pageindex++;
 					break;
 				case "bp":
-					pageindex=pagenum-1;
+					pageindex=Math.Max(pagenum-1,0);
 					break;
 			}
 			ViewState["pageindex"]=pageindex;
@@ -167,6 +167,8 @@ namespace Fentavo.Web.Gbnet{
 				pagenum=count/pagesize;
 			else
 				pagenum=count/pagesize+1;
+			if(pageindex>=pagenum)
+				pageindex=Math.Max(pagenum-1,0);
 			ViewState["pageindex"]=pageindex;
 			ViewState["count"]=count;
 			ViewState["pagenum"]=pagenum;
@@ -192,7 +194,7 @@ namespace Fentavo.Web.Gbnet{
 		public void reply(Object sender,CommandEventArgs e){
 			if(Session["user"]!=null&&Session["uid"]!=null){
 				if(Session["user"].ToString()==ViewState["uname"].ToString()&&Session["uid"].ToString()==ViewState["uid"].ToString()){
-					Response.Redirect("Reply.aspx?id="+e.CommandArgument+"&uid="+ViewState["uid"].ToString()+"&user="+ViewState["uname"].ToString());
+					Response.Redirect("Reply.aspx?id="+e.CommandArgument+"&uid="+ViewState["uid"].ToString()+"&user="+Server.UrlEncode(ViewState["uname"].ToString()));
 				}
 			}else            
 				Response.Redirect("login.aspx");

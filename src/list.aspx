@@ -4,7 +4,7 @@
 <gb:Title id="title" runat="server" />
 <asp:DataGrid id="ul" runat="server" AllowPaging="true" AutoGenerateColumns="false" OnPageIndexChanged="topages">
 <Columns>
-<asp:HyperLinkColumn HeaderText="留言本" DataTextField="uname" DataNavigateUrlField="uname" DataNavigateUrlFormatString="guestbook.aspx?user={0}" />
+<asp:TemplateColumn HeaderText="留言本"><ItemTemplate><a href="guestbook.aspx?user=<%# Server.UrlEncode(Eval("uname").ToString()) %>"><%# Eval("uname") %></a></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn HeaderText="网站" DataField="sitename" />
 <asp:BoundColumn HeaderText="站长" DataField="webmaster" />
 <asp:BoundColumn HeaderText="人气" DataField="hits" />

@@ -38,7 +38,7 @@ namespace Fentavo.Web.Gbnet{
 					Session["user"]=ds.Tables["user"].Rows[0]["uname"];
 					Session["uid"]=ds.Tables["user"].Rows[0]["id"];
 					Session.Timeout=20;
-					string url="guestbook.aspx?user="+ds.Tables["user"].Rows[0]["uname"].ToString();
+					string url="guestbook.aspx?user="+Server.UrlEncode(ds.Tables["user"].Rows[0]["uname"].ToString());
 					Response.Redirect(url);
 				}else
 					Response.Write("<script>alert(\"你哪个版的斑竹都不是啊！\");</script>");

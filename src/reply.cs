@@ -31,12 +31,12 @@ namespace Fentavo.Web.Gbnet{
 		public void onpost(Object sender,EventArgs e){
 			string mydb=ConfigurationSettings.AppSettings["mydb"];
 			string connectionstring="Provider=Microsoft.Jet.OLEDB.4.0;Data Source="+Server.MapPath(mydb);
-			string sql="update [guestbook] set rely=?,relytime=? where id="+Convert.ToInt32(ViewState["gid"]);
+			string sql="update [guestbook] set rely=?,relytime=? where id="+Convert.ToInt32(ViewState["gid"])+" and uid=?";
 			AccessDb ad=new AccessDb(connectionstring);			
 			string reply=rp.Text;
 			rp.Text=sql;
-			ad.ExecuteNonQuery(sql,new OleDbParameter("@rely",reply),new OleDbParameter("@relytime",DateTime.Now.ToString()));
-			Response.Redirect("guestbook.aspx?user="+ViewState["user"].ToString());
+			ad.ExecuteNonQuery(sql,new OleDbParameter("@rely",reply),new OleDbParameter("@relytime",DateTime.Now.ToString()),new OleDbParameter("@uid",Session["uid"]));
+			Response.Redirect("guestbook.aspx?user="+Server.UrlEncode(ViewState["user"].ToString()));
 		}
 	}
 }

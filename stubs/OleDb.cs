@@ -1,5 +1,5 @@
 // Stand-in for the Jet (Access) OLE DB provider, which does not exist on Linux, where Mono's System.Data.OleDb
-// throws NotImplementedException: the System.Data.OleDb members that AccessDb calls and no more, handing the SQL
+// throws NotImplementedException: the System.Data.OleDb members that the code calls and no more, handing the SQL
 // on to Mono.Data.Sqlite as Jet runs it: parameters bound by position, whole numbers (ids, count, max) as Int32.
 using System;
 using System.Collections.Generic;
@@ -55,6 +55,7 @@ namespace System.Data.OleDb {
 		private readonly SqliteDataReader reader;
 		internal OleDbDataReader(SqliteDataReader reader) { this.reader = reader; }
 		public bool Read() { return OleDbConnection.Run(() => reader.Read()); }
+		public void Close() { reader.Close(); }
 	}
 
 	public class OleDbDataAdapter {

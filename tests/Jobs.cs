@@ -109,6 +109,10 @@ public class Jobs : IClassFixture<Site>
         Assert.Equal("/guestbook.aspx?user=replied", owner.Url.PathAndQuery);
         Assert.Contains("版主 主人 回复：谢谢来访", owner.Message("请回复"));
         Assert.Equal("/login.aspx", owner.Get("Reply.aspx?id=1&uid=0&user=replied").Url.AbsolutePath);
+        Register("other");
+        Login("other", "pw").Get($"Reply.aspx?id={site.Sql("select id from guestbook where guests='请回复'")}&uid={site.Sql("select id from users where uname='other'")}&user=other")
+            .Submit("回复", "rp", "别人的回复");
+        Assert.Contains("谢谢来访", owner.Get("guestbook.aspx?user=replied").Message("请回复"));
     }
 
     [Fact]
@@ -126,6 +130,8 @@ public class Jobs : IClassFixture<Site>
         Assert.Equal("1", owner.Label("gnum"));
         Assert.DoesNotContain(owner.Messages, m => m.Contains("请删除"));
         Assert.Equal("0", site.Sql("select hits from users where uname='deleted'"));
+        owner.Click("删除", owner.Message("申请成功"));
+        Assert.Equal("1", owner.Click("尾页").Label("np"));
     }
 
     [Fact]
