@@ -51,12 +51,10 @@ namespace Fentavo.Web.Gbnet
 			_connection.Open();
 			try {
 				OleDbCommand _command = new OleDbCommand(sqlstr, _connection);
-				OleDbDataReader _datareader = _command.ExecuteReader(CommandBehavior.CloseConnection);                           
-                return _datareader;                
+				return _command.ExecuteReader(CommandBehavior.CloseConnection);
 			} catch (OleDbException oleExc) {
 				_connection.Close();
 				throw (oleExc);
-			} finally {
 			}
 		}
 
@@ -139,8 +137,7 @@ namespace Fentavo.Web.Gbnet
 			_connection.Open();
 			try {
 				OleDbCommand _command = new OleDbCommand(sqlstr, _connection);
-				int _count = (int)_command.ExecuteScalar();
-				return _count;
+				return (int)_command.ExecuteScalar();
 			} catch (OleDbException oleExc) {
 				throw (oleExc);
 			} finally {
