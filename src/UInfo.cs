@@ -27,7 +27,7 @@ public class UInfo : GBase
     {
         userinfo.Text = "正式授权：<a href=\"" + ConfigurationSettings.AppSettings["userurl"] + "\" target=\"_blank\">" + ConfigurationSettings.AppSettings["usersite"] + "</a> 免费使用。谢绝用于任何商业目的。 ";
         copyright.Text = Info.copyright;
-        version.Text = Info.vsion;
+        version.Text = Info.version;
         none.Text = " " + ConfigurationSettings.AppSettings["usersite"] + " ";
         if(Session["uid"]==null)
             Response.Redirect("login.aspx");

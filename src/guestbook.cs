@@ -44,7 +44,7 @@ namespace Fentavo.Web.Gbnet{
 			this.err.Visible=false;
 			this.userinfo.Text="正式授权：<a href=\""+ConfigurationSettings.AppSettings["userurl"]+"\" target=\"_blank\">"+ConfigurationSettings.AppSettings["usersite"]+"</a> 免费使用。谢绝用于任何商业目的。 ";
 			this.copyright.Text=Info.copyright;
-			this.version.Text=Info.vsion;
+			this.version.Text=Info.version;
 			this.none.Text=" "+ConfigurationSettings.AppSettings["usersite"]+" ";
 			if(!IsPostBack){
 				string user=Request["user"];

@@ -9,7 +9,7 @@ namespace Fentavo.Web.Gbnet{
 	{		
 		//留言本版权信息
 		public static string copyright="版权所有：<a href=\"http://www.chenxing.example\" target=\"_blank\" title=\"☆个人网站免费版本☆\">ChenXing.Example </a> ";
-		public static string vsion="版本：v0.1 Fix";
+		public static string version="版本：v0.1 Fix";
 		/*
 		* 邮件发送参数
 		*/
